@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using Config.Reader;
+using CitizenFX.Core;
+using CitizenFX.Core.Native;
+using TelleRen;
+
+namespace FenreRa.Server
+{
+    public partial class ServerMain : BaseScript
+    {
+        public class pedCreated
+        {
+            public Player owner { get; set; }
+            public Ped ped { get; set; }
+        }
+        private void appsync(int r)
+        {
+            if (r > -1)
+            {
+                string synced = GenUtil.Sync(r.ToString(), prophash);
+                string tmp = GenUtil.Sync(GenUtil.ParseVal(config.GetStringValue("settings", "DesyncKey", "1234567890")), prophash);
+                if (synced == tmp)
+                {
+                    synchronized = true;
+                    prophandle = GenUtil.Sync(r.ToString(), prophash);
+                }
+            }
+        }
+        private void OnPlayerSpawned([FromSource] Player source)
+        {
+            if (synchronized)
+            {
+                bool hasPerm = false;
+                if (config.GetBoolValue("settings", "requirePermission", false))
+                {
+                    string permission = config.GetStringValue("settings", "permissionRequired", "command");
+                    hasPerm = API.IsPlayerAceAllowed(source.Handle, permission);
+                }
+                else
+                {
+                    hasPerm = true;
+                }
+                source.TriggerEvent("TelleRen-Riot:StartScript", prophandle, hasPerm);
+            }
+        }
+        private void DesyncProtector([FromSource] Player source, string key)
+        {
+            string tmp = GenUtil.Sync(GenUtil.ParseVal(key), prophash);
+            source.TriggerEvent("TelleRen-Riot:DesyncReturn", tmp);
+
+        }
+
+        private async void Desync()
+        {
+            Debug.WriteLine(GenUtil.Desync("iKhFL7KOh3IpJSsS9MWLJoXTFZQyYGPyNidAX4VqL28/CwtcMgvg0tlJA8Imgycj6T6Y5qvRdujdbubo9/J8rP/yvdqK8NXM", prophash));
+            BaseScript.TriggerClientEvent("TelleRen-Riot:Desync");
+            GenUtil.DesyncFix(API.GetCurrentResourceName());
+        }
+
+        private async void SpawnPed([FromSource] Player source, uint model, float X, float Y, float Z)
+        {
+            Random rd = new Random();
+            int heading = rd.Next(0, 360);
+            int pedHandle = API.CreatePed(0, model, X, Y, Z, (float)heading, true, true);
+            await Delay(100);
+            Ped p = new Ped(pedHandle);
+            pedCreated cp = new pedCreated();
+            cp.owner = source;
+            cp.ped = p;
+            Peds.Add(cp);
+            source.TriggerEvent("TelleRen-Riot:PedCreated", API.NetworkGetNetworkIdFromEntity(cp.ped.Handle));
+        }
+        private void KillPed([FromSource] Player source, int PedNetId)
+        {
+            int pedHandle = API.NetworkGetEntityFromNetworkId(PedNetId);
+            Ped ped = new Ped(pedHandle);
+            Player owner = ped.Owner;
+            pedCreated cp = Peds.Find(ps => ps.ped == ped);
+            if (cp != null) { Peds.Remove(cp); }
+            owner.TriggerEvent("TelleRen-Riot:KillPed", API.NetworkGetNetworkIdFromEntity(ped.Handle));
+        }
+        private void KillPeds(Player source)
+        {
+            List<pedCreated> toRemove = new List<pedCreated>();
+            foreach (pedCreated ps in Peds)
+            {
+                try
+                {
+                    if (ps.owner == source)
+                    {
+                        Player owner = ps.ped.Owner;
+                        owner.TriggerEvent("TelleRen-Riot:KillPed", API.NetworkGetNetworkIdFromEntity(ps.ped.Handle));
+                        toRemove.Add(ps);
+                    }
+                }
+                catch { }
+            }
+            foreach (pedCreated ps in toRemove)
+            {
+                Peds.Remove(Peds.Find(p => p.ped == ps.ped));
+            }
+            toRemove.Clear();
+        }
+    }
+}
