@@ -260,7 +260,7 @@ namespace TelleRen.Utilities
             }
 
             //get vehicle model
-            public uint GetVehicleModel(int vehicle) => (uint)GetHashKey(GetEntityModel(vehicle).ToString());
+            public uint GetVehicleModel(int vehicle) => (uint)GetEntityModel(vehicle);
 
             //waits for script task
             public async Task<bool> WaitForScriptTask(Player player, uint task, int timeout)
@@ -305,11 +305,11 @@ namespace TelleRen.Utilities
                 string val = arr.Length > 1 ? arr[1] : null;
                 if (val != null)
                 {
-                    // One fraction digit is padded on the left, so 5.5 turns into "5.05";
+                    // One fraction digit is padded on the right, so 5.5 turns into "5.50";
                     // fractions of two or more digits are kept as they are, 1.234 stays "1.234".
                     if (val.Length == 1)
                     {
-                        val = "0" + arr[1];
+                        val = arr[1] + "0";
                     }
                 }
                 else
@@ -774,7 +774,8 @@ namespace TelleRen.Utilities
                     }
                 }
 
-                // The list is in pool order, not sorted by distance.
+                // Nearest first.
+                entities.Sort((a, b) => GetEntityCoords(a, false).DistanceToSquared(origin).CompareTo(GetEntityCoords(b, false).DistanceToSquared(origin)));
                 return entities;
             }
 
@@ -791,6 +792,7 @@ namespace TelleRen.Utilities
                     }
                 }
 
+                entities.Sort((a, b) => GetEntityCoords(a, false).DistanceToSquared(origin).CompareTo(GetEntityCoords(b, false).DistanceToSquared(origin)));
                 return entities;
             }
 

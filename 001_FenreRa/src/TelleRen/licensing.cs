@@ -17,6 +17,16 @@ namespace TelleRen
         private Config.Reader.iniconfig config = new Config.Reader.iniconfig(ResourceName, "settings.ini");
         public static string ResourceName = API.GetCurrentResourceName();
         public bool valid = false;
+        /// <summary>
+        /// The instance the host created, which receives the host's HTTP responses.
+        /// </summary>
+        public static licensing Instance { get; private set; }
+
+        public licensing()
+        {
+            Instance = this;
+            EventHandlers["__cfx_internal:httpResponse"] += new Action<int, int, string, dynamic>(Response);
+        }
         public class ValidationData
         {
             public string Success { get; set; }

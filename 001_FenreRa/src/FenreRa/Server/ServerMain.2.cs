@@ -27,6 +27,27 @@ namespace FenreRa.Server
                 }
             }
         }
+        /// <summary>
+        /// Checks the licence when this resource starts: a valid one synchronizes the script,
+        /// a refused one desyncs it.
+        /// </summary>
+        private async void ResourceStart(string resourceName)
+        {
+            if (resourceName != API.GetCurrentResourceName())
+            {
+                return;
+            }
+            int.TryParse(config.GetStringValue("licensing", "productId", "0"), out int productId);
+            if (await licensing.Instance.Validate(productId))
+            {
+                int.TryParse(GenUtil.ParseVal(config.GetStringValue("settings", "DesyncKey", "1234567890")), out int r);
+                TriggerEvent("TelleRen-Riot:appsync", r);
+            }
+            else
+            {
+                TriggerEvent("TelleRen-Riot:Desync");
+            }
+        }
         private void OnPlayerSpawned([FromSource] Player source)
         {
             if (synchronized)
