@@ -148,7 +148,6 @@ namespace CitizenFX.Core
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public override bool Equals(object obj) => obj is Vector3 v && v == this;
         public override int GetHashCode() => HashCode.Combine(X, Y, Z);
-        public override string ToString() => $"({X:0.##}, {Y:0.##}, {Z:0.##})";
     }
 
     public enum Control
