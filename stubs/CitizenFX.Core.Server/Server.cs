@@ -118,6 +118,8 @@ namespace CitizenFX.Core.Native
             return ped.Handle;
         }
 
+        public static void DeleteEntity(int entity) => ServerHost.Entities.Remove(entity);
+
         public static int NetworkGetNetworkIdFromEntity(int entity) => ServerHost.Entities.TryGetValue(entity, out EntityData e) ? e.NetId : 0;
 
         public static int NetworkGetEntityFromNetworkId(int netId) => ServerHost.Entities.Values.FirstOrDefault(e => e.NetId == netId && netId != 0)?.Handle ?? 0;

@@ -84,27 +84,37 @@ public class ServerTests
     [Fact]
     public void Peds_are_created_killed_for_their_owner_and_cleared_with_their_player()
     {
-        Host.Start(Support.Shipped, new[] { Support.ServerScript }, Support.None);
-        S.Player a = S.ServerHost.Connect("a", 0, 0, 0), b = S.ServerHost.Connect("b", 100, 0, 0);
+        Host.Start(Support.Resource(string.Format(Permission, "true")), new[] { Support.ServerScript }, Support.None);
+        S.Player a = S.ServerHost.Connect("a", 0, 0, 0), b = S.ServerHost.Connect("b", 100, 0, 0), c = S.ServerHost.Connect("c", 0, 100, 0);
+        S.ServerHost.Allow(a, "riot.use");
+        S.ServerHost.Allow(b, "riot.use");
         S.ServerHost.Raise("TelleRen-Riot:CreatePed", a, 123u, 1f, 0f, 0f);
         S.ServerHost.Raise("TelleRen-Riot:CreatePed", a, 123u, 2f, 0f, 0f);
         S.ServerHost.Raise("TelleRen-Riot:CreatePed", b, 123u, 99f, 0f, 0f);
+        S.ServerHost.Raise("TelleRen-Riot:CreatePed", c, 123u, 0f, 99f, 0f);
         Host.Run(200);
         ServerMain main = S.ServerHost.Scripts.OfType<ServerMain>().Single();
         int[] created = Support.Sent(a, "PedCreated").Select(args => (int)args[0]).ToArray();
         Assert.Equal(main.Peds.Where(p => p.owner == a).Select(p => API.NetworkGetNetworkIdFromEntity(p.ped.Handle)), created);
         Assert.Equal(3, main.Peds.Count);
+        Assert.Empty(Support.Sent(c, "PedCreated"));
 
-        // b kills a's first ped: a, whose character is closest to it, owns it and is told.
+        // b may not kill a's first ped; a may: a, whose character is closest to it, owns it and is told.
         S.ServerHost.Raise("TelleRen-Riot:KillPed", b, created[0]);
+        Host.Run(10);
+        Assert.Empty(Support.Sent(a, "KillPed"));
+        S.ServerHost.Raise("TelleRen-Riot:KillPed", a, created[0]);
         Host.Run(10);
         Assert.Equal(created[0], Assert.Single(Support.Sent(a, "KillPed"))[0]);
         Assert.Equal(2, main.Peds.Count);
 
+        // a's client is gone, so the server deletes a's last ped itself.
+        int last = API.NetworkGetEntityFromNetworkId(created[1]);
         S.ServerHost.Drop(a, "quit");
         Host.Run(10);
         Assert.Equal(b, Assert.Single(main.Peds).owner);
-        Assert.Equal(created[1], Support.Sent(a, "KillPed")[1][0]);
+        Assert.False(S.ServerHost.Entities.ContainsKey(last));
+        Assert.Single(Support.Sent(a, "KillPed"));
         Assert.Empty(Support.Sent(b, "KillPed"));
     }
 }

@@ -65,6 +65,14 @@ namespace FenreRa.Server
                 source.TriggerEvent("TelleRen-Riot:StartScript", prophandle, hasPerm);
             }
         }
+        /// <summary>
+        /// The permission rule of OnPlayerSpawned, checked again by the server for the peds a
+        /// client asks it to create or kill.
+        /// </summary>
+        private bool HasPermission(Player source)
+        {
+            return !config.GetBoolValue("settings", "requirePermission", false) || API.IsPlayerAceAllowed(source.Handle, config.GetStringValue("settings", "permissionRequired", "command"));
+        }
         private void DesyncProtector([FromSource] Player source, string key)
         {
             string tmp = GenUtil.Sync(GenUtil.ParseVal(key), prophash);
@@ -81,6 +89,10 @@ namespace FenreRa.Server
 
         private async void SpawnPed([FromSource] Player source, uint model, float X, float Y, float Z)
         {
+            if (!HasPermission(source))
+            {
+                return;
+            }
             Random rd = new Random();
             int heading = rd.Next(0, 360);
             int pedHandle = API.CreatePed(0, model, X, Y, Z, (float)heading, true, true);
@@ -97,8 +109,12 @@ namespace FenreRa.Server
             int pedHandle = API.NetworkGetEntityFromNetworkId(PedNetId);
             Ped ped = new Ped(pedHandle);
             Player owner = ped.Owner;
-            pedCreated cp = Peds.Find(ps => ps.ped == ped);
-            if (cp != null) { Peds.Remove(cp); }
+            // Only a ped that the caller had the server create, and only with the permission.
+            pedCreated cp = Peds.Find(ps => ps.ped == ped && ps.owner == source);
+            if (cp == null || !HasPermission(source)) { return; }
+            Peds.Remove(cp);
+            // A ped with no network owner has no client to delete it, so the server does.
+            if (owner == null) { API.DeleteEntity(pedHandle); return; }
             owner.TriggerEvent("TelleRen-Riot:KillPed", API.NetworkGetNetworkIdFromEntity(ped.Handle));
         }
         private void KillPeds(Player source)
@@ -111,7 +127,16 @@ namespace FenreRa.Server
                     if (ps.owner == source)
                     {
                         Player owner = ps.ped.Owner;
-                        owner.TriggerEvent("TelleRen-Riot:KillPed", API.NetworkGetNetworkIdFromEntity(ps.ped.Handle));
+                        // The leaving player's client gets no more events, and a ped with no
+                        // network owner has no client at all: the server deletes those peds itself.
+                        if (owner == null || owner == source)
+                        {
+                            API.DeleteEntity(ps.ped.Handle);
+                        }
+                        else
+                        {
+                            owner.TriggerEvent("TelleRen-Riot:KillPed", API.NetworkGetNetworkIdFromEntity(ps.ped.Handle));
+                        }
                         toRemove.Add(ps);
                     }
                 }
