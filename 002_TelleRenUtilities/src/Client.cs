@@ -143,9 +143,8 @@ namespace TelleRen.Utilities
             //create cloned ped
             public async Task<int> ClonePed(int PedToCloneId, Vector3 Position)
             {
-                // The new ped is created at the origin with the clone's model; the Position
-                // argument is not used, so callers must move the ped themselves.
-                var p = CreatePed(6, (uint)GetEntityModel(PedToCloneId), 0.0f, 0.0f, 0.0f, 0.0f, true, false);
+                // The new ped is created at Position with the clone's model.
+                var p = CreatePed(6, (uint)GetEntityModel(PedToCloneId), Position.X, Position.Y, Position.Z, 0.0f, true, false);
                 // Copies the source ped's appearance onto the fresh ped after creation, which is
                 // why the same model is required first.
                 ClonePedToTarget(PedToCloneId, p);
@@ -197,10 +196,9 @@ namespace TelleRen.Utilities
 
                 var heading = GetHeadingFromVector_2d(dx, dy);
 
-                // Both sides subtract the same currentheading, so this reduces to heading >
-                // heading + 180, which never holds for finite values, so the else branch is the
-                // one taken.
-                if ((heading - currentheading) > ((heading + 180) - currentheading))
+                // p2 keeps currentheading while p1 lies within 90 degrees of it, else turns
+                // around.
+                if (Math.Abs(Math.IEEERemainder(heading - currentheading, 360)) < 90)
                 {
                     // This overload sets p2's heading directly instead of using a turn task.
                     p2.Heading = currentheading;
@@ -491,9 +489,7 @@ namespace TelleRen.Utilities
                 var closestDoor = new Tuple<int, float>(-1, -1f);
                 var doorNum = -1;
                 var distance = 10000f;
-                // The loop stops one short of the door count, so the last index reported by the
-                // native is never checked.
-                for (int i = 0; i < GetNumberOfVehicleDoors(vehicle) - 1; i++)
+                for (int i = 0; i < GetNumberOfVehicleDoors(vehicle); i++)
                 {
                     var doorPosition = GetEntryPositionOfDoor(vehicle, i);
                     var doorDistance = GetDistanceBetweenCoords(doorPosition.X, doorPosition.Y, doorPosition.Z, myPos.X, myPos.Y, myPos.Z, true);
@@ -1251,8 +1247,7 @@ namespace TelleRen.Utilities
 
                 if (update || remove)
                 {
-                    // Removal is by option name only, not per model.
-                    ox.removeModel(option.Name);
+                    ox.removeModel(model, option.Name);
                     await Delay(100);
                 }
 
@@ -1289,7 +1284,7 @@ namespace TelleRen.Utilities
 
                 if (update || remove)
                 {
-                    ox.removeEntity(option.Name);
+                    ox.removeEntity(entityNetId, option.Name);
                     await Delay(100);
                 }
 
@@ -1327,7 +1322,7 @@ namespace TelleRen.Utilities
 
                 if (update || remove)
                 {
-                    ox.removeLocalEntity(option.Name);
+                    ox.removeLocalEntity(entityId, option.Name);
                     await Delay(100);
                 }
 

@@ -1,7 +1,8 @@
 // Stand-in for the other resources that the utilities call through exports (TelleRen-Notify,
 // pNotify and ox_target, not rebuilt): it records every export call it gets and keeps the
-// ox_target options added and not removed; Select raises an option's event back on the
-// client, as the player's pick in ox_target would.
+// ox_target options added and not removed, each on its target (a model, an entity, or a global
+// kind such as GlobalVehicle), where a remove by target and option name takes it away; Select
+// raises an option's event back on the client, as the player's pick in ox_target would.
 extern alias client;
 using System.Collections.Generic;
 using System.Dynamic;
@@ -11,7 +12,7 @@ using C = client::CitizenFX.Core;
 public class OtherResource : DynamicObject
 {
     public readonly List<(string Name, object[] Args)> Calls = new List<(string, object[])>();
-    public readonly Dictionary<string, IDictionary<string, object>> Options = new Dictionary<string, IDictionary<string, object>>();
+    public readonly List<(object Target, IDictionary<string, object> Option)> Options = new List<(object, IDictionary<string, object>)>();
 
     /// <summary>Starts a resource of this name on the client.</summary>
     public static OtherResource Start(string name)
@@ -24,15 +25,17 @@ public class OtherResource : DynamicObject
     public override bool TryInvokeMember(InvokeMemberBinder binder, object[] args, out object result)
     {
         Calls.Add((binder.Name, args));
+        string kind = binder.Name.Replace("add", "").Replace("remove", "");
+        object target = kind.StartsWith("Global") ? kind : args[0];
         if (binder.Name.StartsWith("remove"))
-            Options.Remove((string)args[0]);
+            Options.RemoveAll(o => Equals(o.Target, target) && Equals(o.Option["name"], args[^1]));
         foreach (var option in args.OfType<object[]>().SelectMany(a => a).OfType<IDictionary<string, object>>())
-            Options[(string)option["name"]] = option;
+            Options.Add((target, option));
         result = null;
         return true;
     }
 
     /// <summary>The player picks the named option on an entity.</summary>
     public void Select(string option, int entity) =>
-        C.ClientHost.Raise((string)Options[option]["event"], new Dictionary<string, object> { ["entity"] = entity });
+        C.ClientHost.Raise((string)Options.First(o => Equals(o.Option["name"], option)).Option["event"], new Dictionary<string, object> { ["entity"] = entity });
 }

@@ -90,6 +90,11 @@ public class UtilitiesTests
         Assert.Equal(323.13f, new C.Ped(me).Heading, 0.01f);
         utils.EntityFaceEntity(me, ped, true);
         Assert.Equal(143.13f, new C.Ped(me).Heading, 0.01f);
+        // ped keeps a heading within 90 degrees of me and turns around from one behind.
+        utils.EntityFaceEntity(new C.Ped(me), new C.Ped(ped), 160f);
+        Assert.Equal(160f, new C.Ped(ped).Heading);
+        utils.EntityFaceEntity(new C.Ped(me), new C.Ped(ped), 300f);
+        Assert.Equal(480f, new C.Ped(ped).Heading);
         var forward = utils.Fwv(me);
         Assert.Equal(-1.2f, forward.x, 0.01f);
         Assert.Equal(-1.6f, forward.y, 0.01f);
@@ -104,6 +109,17 @@ public class UtilitiesTests
         Assert.Equal(7.07f, slip.Value, 0.01f);
         car.Velocity = new C.Vector3(0.5f, 0.5f, 0);
         Assert.Null(utils.GetAngle(vehicle));
+    }
+
+    [Fact]
+    public async Task A_clone_stands_at_the_position_asked()
+    {
+        var utils = Utils();
+        int ped = Put("CPed", "a_m_y_skater_01", 5, 5);
+        API.RequestModel(Hash("a_m_y_skater_01"));
+        C.ClientHost.Run(10);
+        int clone = await utils.ClonePed(ped, new C.Vector3(1, 2, 3));
+        Assert.Equal(new C.Vector3(1, 2, 3), API.GetEntityCoords(clone, false));
     }
 
     [Fact]
@@ -146,8 +162,8 @@ public class UtilitiesTests
             utils.OxTarget_Entity(12, never);
         });
         C.ClientHost.Run(10);
-        Assert.Equal(new[] { "name", "label", "distance", "event" }, ox.Options["open"].Keys);
-        Assert.Equal("bdutils:ox:open:select", ox.Options["open"]["event"]);
+        Assert.Equal(("GlobalVehicle", "bdutils:ox:open:select"), (ox.Options[0].Target, ox.Options[0].Option["event"]));
+        Assert.Equal(new[] { "name", "label", "distance", "event" }, ox.Options[0].Option.Keys);
         Assert.Equal(new object[] { "addGlobalVehicle", "addEntity", 12 }, new[] { ox.Calls[0].Name, ox.Calls[1].Name, ox.Calls[1].Args[0] });
 
         ox.Select("open", 1234);
@@ -158,7 +174,23 @@ public class UtilitiesTests
         C.ClientHost.Input(() => utils.OxTarget_GlobalVehicle(open, remove: true));
         C.ClientHost.Run(200);
         Assert.Equal(("removeGlobalVehicle", "open"), (ox.Calls.Last().Name, ox.Calls.Last().Args[0]));
-        Assert.False(ox.Options.ContainsKey("open"));
+        Assert.Equal(12, Assert.Single(ox.Options).Target);
+
+        // An update replaces the option on a model or an entity, and a remove takes it away.
+        C.ClientHost.Input(() =>
+        {
+            utils.OxTarget_Model("adder", open);
+            utils.OxTarget_LocalEntity(34, open);
+        });
+        C.ClientHost.Run(10);
+        C.ClientHost.Input(() =>
+        {
+            utils.OxTarget_Model("adder", open, update: true);
+            utils.OxTarget_Entity(12, never, update: true);
+            utils.OxTarget_LocalEntity(34, open, remove: true);
+        });
+        C.ClientHost.Run(200);
+        Assert.Equal(new object[] { "adder", 12 }, ox.Options.Select(o => o.Target));
     }
 
     [Fact]
