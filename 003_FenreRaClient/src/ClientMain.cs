@@ -426,7 +426,7 @@ namespace FenreRa.Client
             API.NetworkSetNetworkIdDynamic(PedNetId, true);
             // With migration disabled, control of the ped stays with the client that spawned it.
             API.SetNetworkIdCanMigrate(PedNetId, false);
-            API.SetNetworkIdAlwaysExistsForPlayer(PedNetId, Game.PlayerPed.Handle, true);
+            API.SetNetworkIdAlwaysExistsForPlayer(PedNetId, API.PlayerId(), true);
 
             API.SetPedDropsWeaponsWhenDead(ped, false);
             API.SetPedMoney(ped, 0);
@@ -1456,10 +1456,12 @@ namespace FenreRa.Client
             current.subtype = "domestic";
             _peds.Add(current);
 
+            current = new _ped();
             current.model = "a_c_hen";
             current.type = "animal";
             current.subtype = "farm";
             _peds.Add(current);
+            current = new _ped();
             current.model = "a_c_cow";
             current.type = "animal";
             current.subtype = "farm";
