@@ -329,24 +329,22 @@ namespace TelleRen.Utilities
 
                 if (seconds >= 60) //if seconds is 60 or more
                 {
-                    // seconds / 60 is integer division already, so Floor only converts; 125 gives
-                    // mins 2.
-                    mins = (int)Math.Floor((double)(seconds / 60)); //divide the seconds by 60 and remove the remainder to get the minutes
+                    // Integer division drops the remainder; 125 gives mins 2.
+                    mins = seconds / 60; //divide the seconds by 60 and remove the remainder to get the minutes
                     // Leaves the remainder seconds, 125 minus 120 gives 5.
-                    seconds = (int)Math.Floor((double)(seconds - (mins * 60))); //round the total seconds minus the seconds in minutes
+                    seconds = seconds - (mins * 60); //the total seconds minus the seconds in minutes
                 }
                 // Minutes are not padded, so 125 formats as "2:05" and 3600 as "60:00"; values
                 // below 60 give "0:ss".
                 strmins = mins.ToString(); //set the output minutes to the mins variable
-                //this is where we round the seconds to remove the decimal points
                 if (seconds < 10)
                 {
                     // A negative input also falls here, so -5 produces "0:0-5".
-                    strsecs = "0" + Math.Floor((double)seconds).ToString(); //concatenate a 0 to the front of the seconds output
+                    strsecs = "0" + seconds.ToString(); //concatenate a 0 to the front of the seconds output
                 }
                 else
                 {
-                    strsecs = Math.Floor((double)seconds).ToString(); //otherwise keep the output as is
+                    strsecs = seconds.ToString(); //otherwise keep the output as is
                 }
                 //merge our output variables to create a user-friendly output
                 strtime = strmins + ":" + strsecs; //concatenate all the output variables into a single output variable
@@ -1019,7 +1017,7 @@ namespace TelleRen.Utilities
                 Vector3 cameraRotation = GetGameplayCamRot(2);
                 Vector3 cameraCoord = GetGameplayCamCoord();
                 Vector3 direction = RotationToDirection(cameraRotation);
-                Vector3 destination = cameraCoord + direction * (float)distance;
+                Vector3 destination = cameraCoord + direction * distance;
 
                 // Flags -1 test against everything, and -1 as the ignore entity means the player
                 // ped can be hit.

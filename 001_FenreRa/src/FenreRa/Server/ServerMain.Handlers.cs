@@ -95,7 +95,7 @@ namespace FenreRa.Server
             }
             Random rd = new Random();
             int heading = rd.Next(0, 360);
-            int pedHandle = API.CreatePed(0, model, X, Y, Z, (float)heading, true, true);
+            int pedHandle = API.CreatePed(0, model, X, Y, Z, heading, true, true);
             await Delay(100);
             Ped p = new Ped(pedHandle);
             pedCreated cp = new pedCreated();
