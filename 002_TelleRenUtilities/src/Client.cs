@@ -517,8 +517,6 @@ namespace TelleRen.Utilities
                     // Excludes inactive network players and the local player's own ped.
                     if (NetworkIsPlayerActive(player.Handle) && (otherPlayerPed.Handle != Game.PlayerPed.Handle))
                     {
-                        Vector3 pos1 = Game.PlayerPed.Position;
-                        Vector3 pos2 = otherPlayerPed.Position;
                         // Distance is floored to whole units before comparing, so two players at
                         // 3.2 and 3.8 tie at 3 and the first in the list is kept.
                         double distance = Math.Floor(GetDistanceBetweenEntities(Game.PlayerPed, otherPlayerPed));
@@ -718,7 +716,6 @@ namespace TelleRen.Utilities
                 bool hit = false;
                 Vector3 endCoords = Vector3.Zero;
                 Vector3 surfaceNormal = Vector3.Zero;
-                uint materialHash = 0;
                 int entityHit = -1;
 
                 // The probe runs 10 units along the screen-centre normal.
@@ -820,8 +817,6 @@ namespace TelleRen.Utilities
                     // GetClosestPlayer apply.
                     if (NetworkIsPlayerActive(player.Handle) && (otherPlayerPed.Handle != Game.PlayerPed.Handle) && player.Character.CurrentVehicle != null)
                     {
-                        Vector3 pos1 = Game.PlayerPed.Position;
-                        Vector3 pos2 = otherPlayerPed.Position;
                         double distance = Math.Floor(GetDistanceBetweenEntities(Game.PlayerPed, otherPlayerPed));
                         if (distance < closestDistance)
                         {

@@ -338,7 +338,7 @@ namespace FenreRa.Client
                 // Each axis gets a random sign and a magnitude from 1 to 29, so a spawn is never
                 // on the player's own X or Y line. For example, draws of (1, 12) and (0, 7) give
                 // an offset of (-12, +7). Z starts one unit below the player.
-                Vector3 playerLoc = new Vector3(Game.PlayerPed.Position.X + ((r.Next(0, 2) > 0 ? -1 : 1) * r.Next(1, 30)), Game.PlayerPed.Position.Y + ((r.Next(0, 2) > 0 ? -1 : 1) * r.Next(1, 30)), Game.PlayerPed.Position.Z - 1); ;
+                Vector3 playerLoc = new Vector3(Game.PlayerPed.Position.X + ((r.Next(0, 2) > 0 ? -1 : 1) * r.Next(1, 30)), Game.PlayerPed.Position.Y + ((r.Next(0, 2) > 0 ? -1 : 1) * r.Next(1, 30)), Game.PlayerPed.Position.Z - 1);
                 float z = 0;
 
                 // The ground is probed from 10 above playerLoc.Z, which is 9 above the player. If
