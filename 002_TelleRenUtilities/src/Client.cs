@@ -901,9 +901,9 @@ namespace TelleRen.Utilities
                 // Differences run from b to a, so the bearing describes a relative to b.
                 double deltaxab = (a.X - b.X);
                 double deltayab = (a.Y - b.Y);
-                double degree = Math.Atan2(deltaxab, deltayab) * (180.0 / 3.141592653589793238463);
+                double degree = Math.Atan2(deltaxab, deltayab) * (180.0 / Math.PI);
 
-                // Normalize it to a bearing -180..+180 wrap.
+                // Folds it into 0..180, the unsigned angle between a - b and -Y.
                 double bearing = Math.Abs(((degree % 360.0 + 360.0) % 360.0) - 180.0);
                 return (float)bearing;
             }
