@@ -385,7 +385,7 @@ namespace TelleRen.Utilities
                 // radius can win.
                 float dist = radius; //initial distance
                 // -1 is returned when no object lies within the radius or the pool is empty.
-                int thing = -1; //initial object
+                int closestObj = -1; //initial object
 
                 // Scans every object in the pool each call, so cost grows with the number of
                 // loaded objects.
@@ -401,12 +401,12 @@ namespace TelleRen.Utilities
                         if (distance < dist) //if the object distance is less then the previous object distance
                         {
                             dist = distance; //sets new distance
-                            thing = i; //sets new object
+                            closestObj = i; //sets new object
                         }
                     }
                 }
 
-                return thing;
+                return closestObj;
             }
 
             //get closest vehicle within radius
@@ -688,11 +688,11 @@ namespace TelleRen.Utilities
             {
                 // Target point lies Distance units straight ahead of the player ped along its
                 // local Y axis.
-                var FowardVector = GetOffsetFromEntityInWorldCoords(Game.PlayerPed.Handle, 0.0f, Distance, 0.0f);
+                var ForwardPoint = GetOffsetFromEntityInWorldCoords(Game.PlayerPed.Handle, 0.0f, Distance, 0.0f);
                 var p = Game.PlayerPed.Position;
                 // The player ped is passed as the entity to ignore, so the ray does not hit the
                 // caller itself.
-                var lospoint = CastRayPointToPoint(p.X, p.Y, p.Z, FowardVector.X, FowardVector.Y, FowardVector.Z, 1, Game.PlayerPed.Handle, 4);
+                var lospoint = CastRayPointToPoint(p.X, p.Y, p.Z, ForwardPoint.X, ForwardPoint.Y, ForwardPoint.Z, 1, Game.PlayerPed.Handle, 4);
                 bool foundEntity = false;
                 Vector3 EntityPosition = Vector3.Zero;
                 Vector3 SurfacePosition = Vector3.Zero;

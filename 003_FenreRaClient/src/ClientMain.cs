@@ -327,31 +327,31 @@ namespace FenreRa.Client
                 // Random.Next has an exclusive upper bound, so any entry in _peds can be drawn,
                 // and an empty list would throw. Only LoadPeds fills _peds here, so only "person"
                 // models are used.
-                string ped = _peds[r.Next(0, _peds.Count)].model;
+                string model = _peds[r.Next(0, _peds.Count)].model;
                 // This waits with no timeout, so a model name the game cannot load would stall
                 // this riot's spawn loop.
-                API.RequestModel((uint)API.GetHashKey(ped));
-                while (!API.HasModelLoaded((uint)API.GetHashKey(ped)))
+                API.RequestModel((uint)API.GetHashKey(model));
+                while (!API.HasModelLoaded((uint)API.GetHashKey(model)))
                 {
                     await Delay(1);
                 }
                 // Each axis gets a random sign and a magnitude from 1 to 29, so a spawn is never
                 // on the player's own X or Y line. For example, draws of (1, 12) and (0, 7) give
                 // an offset of (-12, +7). Z starts one unit below the player.
-                Vector3 playerLoc = new Vector3(Game.PlayerPed.Position.X + ((r.Next(0, 2) > 0 ? -1 : 1) * r.Next(1, 30)), Game.PlayerPed.Position.Y + ((r.Next(0, 2) > 0 ? -1 : 1) * r.Next(1, 30)), Game.PlayerPed.Position.Z - 1);
+                Vector3 spawnLoc = new Vector3(Game.PlayerPed.Position.X + ((r.Next(0, 2) > 0 ? -1 : 1) * r.Next(1, 30)), Game.PlayerPed.Position.Y + ((r.Next(0, 2) > 0 ? -1 : 1) * r.Next(1, 30)), Game.PlayerPed.Position.Z - 1);
                 float z = 0;
 
-                // The ground is probed from 10 above playerLoc.Z, which is 9 above the player. If
+                // The ground is probed from 10 above spawnLoc.Z, which is 9 above the player. If
                 // the probe finds nothing, z stays 0 and the ped is placed at height 1.
-                API.GetGroundZFor_3dCoord(playerLoc.X, playerLoc.Y, playerLoc.Z + 10, ref z, true);
+                API.GetGroundZFor_3dCoord(spawnLoc.X, spawnLoc.Y, spawnLoc.Z + 10, ref z, true);
 
                 // SpawnPed is not awaited. CreatePed runs before its first await, so the model is
                 // still loaded when the next line releases it.
-                SpawnPed((uint)API.GetHashKey(ped), playerLoc.X, playerLoc.Y, z + 1);
+                SpawnPed((uint)API.GetHashKey(model), spawnLoc.X, spawnLoc.Y, z + 1);
 
                 // Releasing the model after each spawn keeps memory from holding every sampled
                 // model. A model drawn again later is simply requested again.
-                API.SetModelAsNoLongerNeeded((uint)API.GetHashKey(ped));
+                API.SetModelAsNoLongerNeeded((uint)API.GetHashKey(model));
             }
 
             if (!RiotTickRunning)
