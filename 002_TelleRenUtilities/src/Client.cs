@@ -609,17 +609,15 @@ namespace TelleRen.Utilities
                 {
                     // Only player peds are skipped here; ped type 28 and dead peds are still
                     // candidates.
-                    if (IsPedAPlayer(i)) continue; // if it's not a player
+                    if (IsPedAPlayer(i)) continue; // if it's a player, skip it
+                    var pos = GetEntityCoords(i, false); //gets entity coords
+                    var distance = GetDistanceBetweenCoords(pos.X, pos.Y, pos.Z, Game.PlayerPed.Position.X, Game.PlayerPed.Position.Y, Game.PlayerPed.Position.Z, true);
+                    if (distance <= radius) //if the ped is within the defined radius
                     {
-                        var pos = GetEntityCoords(i, false); //gets entity coords
-                        var distance = GetDistanceBetweenCoords(pos.X, pos.Y, pos.Z, Game.PlayerPed.Position.X, Game.PlayerPed.Position.Y, Game.PlayerPed.Position.Z, true);
-                        if (distance <= radius) //if the ped is within the defined radius
+                        if (distance < dist) //if the ped distance is less then the previous ped distance
                         {
-                            if (distance < dist) //if the ped distance is less then the previous ped distance
-                            {
-                                dist = distance; //sets new distance
-                                closestEnt = i; //sets new entity
-                            }
+                            dist = distance; //sets new distance
+                            closestEnt = i; //sets new entity
                         }
                     }
                 }
